@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CreditPopup : BasePopup {
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

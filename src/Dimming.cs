@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Dimming : MonoBehaviour {
+	public void OnPressedDimming() {
+		Singleton<PopupManager>.Instance.PopHidePopup();
+	}
+}
