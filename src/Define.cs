@@ -34,3 +34,77 @@ public enum ButtonState
 	Pressed,
 	UnPressed
 }
+public enum SceneType
+{
+	TitleScene,
+	StageSelectScene,
+	InGameScene
+}
+public enum PopupType
+{
+	CreditPopup,
+	ItemPopup,
+	FreeCoinPopup,
+	ShopPopup,
+	ComingSoonPopup,
+	CoinBonusPopup
+}
+public enum ShopType
+{
+	Common,
+	Lack
+}
+public enum ItemType
+{
+	None,
+	Eraser,
+	Hint
+}
+public enum ShopCellType
+{
+	Ad,
+	Coin
+}
+public enum StageButtonType
+{
+	Clear,
+	Doing,
+	Lock,
+	ComingSoon
+}
+public enum TutorialStep
+{
+	None,
+	ChooseExample,
+	ChooseAnswer,
+	End
+}
+public enum QuizType
+{
+	FourImage
+}
+public enum UserInfoType
+{
+	LastSL,
+	Coin,
+	ImageHint,
+	DeleteWord,
+	AnsHint,
+	DeleteCount,
+	IsDoneTutorial,
+	IsSoundOn
+}
+public interface IQuizBoard
+{
+	void InitQuizBoard(StageLevel curSL);
+	void ReleaseQuizBoard(bool isReuse);
+}
+public interface QuizImageEventListener
+{
+	void OnPressImage(int imgIdx);
+}
+public interface QuizDataInterface
+{
+	bool IsClear(string source);
+	void AcceptQuiz(string source);
+}
