@@ -32,9 +32,9 @@ public static class Program
             switch (words[0])
             {
                 case "tap":
-                    bool numbered = words.Length > 2 && int.TryParse(words[words.Length - 1], out nth);
-                    string target = string.Join(" ", words, 1, words.Length - (numbered ? 2 : 1));
-                    if (!game.Tap(target, numbered ? nth : 1))
+                    string target = line.Trim().Substring(3).Trim();
+                    int space = target.LastIndexOf(' ');
+                    if (!game.Tap(target) && !(space > 0 && int.TryParse(target.Substring(space + 1), out nth) && game.Tap(target.Substring(0, space), nth)))
                         Console.WriteLine("Nothing to tap: " + target);
                     break;
                 case "back":
