@@ -18,22 +18,21 @@ namespace Host
         public GameObject Root { get; private set; }
         public Transform Canvas { get; private set; }
         private int logShown;
+        private static Dictionary<FieldInfo, object> initialStatics;
 
         /// <summary>
         /// A new run of the game, as a new process would be: the engine and the game's static
-        /// state start over, saved data is read from dataFolder.
+        /// fields (as first read) start over, saved data is read from dataFolder.
         /// </summary>
         public static GameHost Boot(string dataFolder, string remoteFolder = null)
         {
             Engine.Reset();
-            foreach (Type type in typeof(Main).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            {
-                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsLiteral && !f.IsInitOnly)
-                        f.SetValue(null, null);
-                if (type.TypeInitializer != null)
-                    type.TypeInitializer.Invoke(null, null);
-            }
+            if (initialStatics == null)
+                initialStatics = typeof(Main).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                    .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+            foreach (KeyValuePair<FieldInfo, object> field in initialStatics)
+                field.Key.SetValue(null, field.Value);
             Application.platform = RuntimePlatform.Android;
             Application.persistentDataPath = dataFolder;
             Application.remoteFolder = remoteFolder;

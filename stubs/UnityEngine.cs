@@ -384,6 +384,12 @@ namespace UnityEngine
         /// <summary>Forgets every object and all state, as a new run of the player.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in gameObjects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components)
+                    c.destroyed = true;
+            }
             gameObjects.Clear();
             coroutines.Clear();
             invokes.Clear();
