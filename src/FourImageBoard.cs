@@ -36,6 +36,7 @@ public class FourImageBoard : MonoBehaviour, IQuizBoard, QuizImageEventListener 
 	public void ReleaseQuizBoard(bool isReuse) {
 		if (isAnyImageScaled) {
 			quizImages[scaledImgIdx].SetScale(1f, 0f);
+			Singleton<GameSceneManager>.Instance.disableDeletage -= OnPressedBackWhileDisable;
 		}
 
 		if (isReuse) {

@@ -64,8 +64,6 @@ namespace GarmeRen
             Singleton<GameSceneManager>.Instance.GetCurrSceneCoinArea().AddCoinWithAnimation(coins, Vector2.zero);
             GlobalValue.multipleRewardCoin = 1;
 
-            if (adVideoInfo == null)
-                adVideoInfo = new AdVideoInfo();
             adVideoInfo.InitAdVidoeInfo(false, adVideoInfo.watchVideoCnt + 1, DateTime.Now.AddHours(adCoolTimeHour));
             Singleton<PlayerDataManager>.Instance.SetAdVideoInfo(adVideoInfo);
             UpdateAdCoolTimeButtons();
@@ -73,19 +71,15 @@ namespace GarmeRen
 
         private bool CanWatchVideo()
         {
-            return adVideoInfo == null || adVideoInfo.canWatchVideo || DateTime.Now >= adVideoInfo.coolTimeEndTime;
+            return adVideoInfo.canWatchVideo || DateTime.Now >= adVideoInfo.coolTimeEndTime;
         }
 
         public void UpdateAdCoolTimeButtons()
         {
-            if (rewardedVideoButtons == null)
-                return;
-
             bool canWatch = CanWatchVideo();
             for (int i = 0; i < rewardedVideoButtons.Length; i++)
             {
-                if (rewardedVideoButtons[i] != null)
-                    rewardedVideoButtons[i].interactable = canWatch;
+                rewardedVideoButtons[i].interactable = canWatch;
             }
         }
         #endregion
