@@ -223,6 +223,8 @@ namespace GarmeRen
                         break;
                     case "app_link":
                         yield return DownloadString(downloadLink);
+                        if (curDownloadString == null)
+                            break;
                         var linkSplit = curDownloadString.Split('\n');
                         if (linkSplit.Length >= 2)
                         {
@@ -263,6 +265,8 @@ namespace GarmeRen
                         break;
                     case "app_link":
                         yield return DownloadString(downloadLink);
+                        if (curDownloadString == null)
+                            break;
                         var linkSplit = curDownloadString.Split('\n');
                         if (linkSplit.Length >= 2)
                         {
