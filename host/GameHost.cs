@@ -134,7 +134,7 @@ namespace Host
             if (text != null && text.text != "")
                 sb.Append(" \"").Append(text.text).Append('"');
             if (image != null && image.sprite != null)
-                sb.Append(" <").Append(image.sprite.name == "" ? "image" : image.sprite.name).Append('>');
+                sb.Append(" <").Append(string.IsNullOrEmpty(image.sprite.name) ? "image" : image.sprite.name).Append('>');
             if (toggle != null)
                 sb.Append(toggle.isOn ? " [on]" : " [off]");
             if (button != null)

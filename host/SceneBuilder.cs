@@ -65,6 +65,7 @@ namespace Host
             review.iosLink = constData.iosLink;
             PopupManager popups = Obj("PopupManager", root).AddComponent<PopupManager>();
             Image dimming = Add<Image>(Obj("Dimming", prefabs), "color", Color.black);
+            Stretch(dimming.gameObject);
             Bind(dimming.gameObject, dimming.gameObject.AddComponent<Dimming>().OnPressedDimming);
             Set(popups, "popupRoot", popupRoot, "dimmingPrefab", dimming, "dimmingFadeTime", 0.2f, "popupAnimationTime", 0.2f);
             foreach (BasePopup popup in popupRoot.GetComponentsInChildren<BasePopup>(true))
@@ -267,6 +268,8 @@ namespace Host
             GameObject go = Obj("CrossIntersitial", canvas);
             go.SetActive(false);
             CrossIntersitial inter = go.AddComponent<CrossIntersitial>();
+            Add<Image>(go, "color", Color.black);
+            Stretch(go);
             Image content = Add<Image>(Obj("Content", go));
             Bind(content.gameObject, inter.OnPressedIntersitial);
             GameObject play = Obj("Play", go, 0, -400);
@@ -298,6 +301,13 @@ namespace Host
         private static void Size(GameObject go, float width, float height)
         {
             ((RectTransform)go.transform).sizeDelta = new Vector2(width, height);
+        }
+
+        /// <summary>Anchors stretched to the parent: the object covers the screen and takes the taps beneath it.</summary>
+        private static void Stretch(GameObject go)
+        {
+            ((RectTransform)go.transform).anchorMin = Vector2.zero;
+            ((RectTransform)go.transform).anchorMax = Vector2.one;
         }
 
         private static Button Bind(GameObject go, UnityAction onClick)

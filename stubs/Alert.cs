@@ -53,6 +53,10 @@ namespace PaperPlaneTools
             }
             GameObject panel = new GameObject("Alert");
             panel.transform.SetParent(canvas.transform, false);
+            // Modal: the panel covers the screen, so it takes every tap that is not on its buttons.
+            panel.AddComponent<Image>();
+            ((RectTransform)panel.transform).anchorMin = Vector2.zero;
+            ((RectTransform)panel.transform).anchorMax = Vector2.one;
             AddText(panel.transform, "Title", title);
             AddText(panel.transform, "Message", message);
             for (int i = 0; i < 3; i++)

@@ -4,6 +4,7 @@ using System;
 
 namespace UnityEngine
 {
+    [Serializable]
     public struct Vector2
     {
         public float x, y;

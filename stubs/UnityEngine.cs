@@ -269,6 +269,8 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
+        /// <summary>Stretched to the parent (full-screen) when anchorMin is (0, 0) and anchorMax (1, 1).</summary>
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
         public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
         public Vector2 anchoredPosition
         {
@@ -458,23 +460,58 @@ namespace UnityEngine
         /// <summary>
         /// A finger on the object: pointer down, up and click, each to the nearest object up the
         /// hierarchy that handles it, as the event system does. Refused (false) when the object is
-        /// inactive or a CanvasGroup above it blocks raycasts.
+        /// inactive, a CanvasGroup above it blocks raycasts, or a full-screen raycast target (a
+        /// Graphic on stretched anchors) is drawn over it, later in hierarchy order.
         /// </summary>
         public static bool Tap(GameObject target)
         {
-            if (Object.IsNull(target) || !target.activeInHierarchy)
+            if (Object.IsNull(target) || !target.activeInHierarchy || !Raycastable(target))
                 return false;
-            for (Transform t = target.transform; t != null; t = t.parent)
-            {
-                CanvasGroup group = t.gameObject.GetComponent<CanvasGroup>();
-                if (group != null && !group.blocksRaycasts)
-                    return false;
-            }
+            if (gameObjects.Any(go => go.activeInHierarchy && IsFullScreenTarget(go) && DrawnBefore(target.transform, go.transform)))
+                return false;
             PointerEventData data = new PointerEventData();
             Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             return true;
+        }
+
+        private static bool Raycastable(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                CanvasGroup group = t.gameObject.GetComponent<CanvasGroup>();
+                if (group != null && !group.blocksRaycasts)
+                    return false;
+            }
+            return true;
+        }
+
+        private static bool IsFullScreenTarget(GameObject go)
+        {
+            RectTransform rect = go.transform as RectTransform;
+            UI.Graphic graphic = go.GetComponent<UI.Graphic>();
+            return rect != null && rect.anchorMin == Vector2.zero && rect.anchorMax == Vector2.one
+                && graphic != null && graphic.enabled && graphic.raycastTarget && Raycastable(go);
+        }
+
+        /// <summary>Whether a is drawn before b: the canvas draws parents before children, siblings in order.</summary>
+        private static bool DrawnBefore(Transform a, Transform b)
+        {
+            List<int> pa = DrawPath(a), pb = DrawPath(b);
+            for (int i = 0; i < pa.Count && i < pb.Count; i++)
+                if (pa[i] != pb[i])
+                    return pa[i] < pb[i];
+            return pa.Count < pb.Count;
+        }
+
+        private static List<int> DrawPath(Transform t)
+        {
+            List<int> path = new List<int>();
+            for (; t.parent != null; t = t.parent)
+                path.Insert(0, t.GetSiblingIndex());
+            path.Insert(0, gameObjects.IndexOf(t.gameObject));
+            return path;
         }
 
         private static void Execute<T>(GameObject target, Action<T> send)

@@ -19,6 +19,9 @@ public class ItemTests : GameTest
     {
         Player.SetTutorialDone(true);
         ToStageSelect();
+        // The second visit from the title opens the coin bonus popup over the grid.
+        if (Game.Shows("CoinBonusPopup"))
+            Game.Back();
         Assert.True(Game.Tap("STAGE 1"));
     }
 

@@ -46,6 +46,7 @@ public class KeepingTests : GameTest
         Assert.True(Singleton<PlayerDataManager>.Instance.GetUserInfo().isDoneTutorial);
         ToStageSelect();
         Assert.Equal("160", Game.TextOf("CoinText"));
+        Game.Back();
         Game.Tap("STAGE 1");
         Assert.Equal("STAGE  1-2", Game.TextOf("Title"));
         Assert.False(Game.Shows("HintCover"));

@@ -224,6 +224,7 @@ public class LevelTests : GameTest
         Assert.False(Game.Shows("TutorialRoot"));
         Restart();
         ToStageSelect();
+        Game.Back();
         Assert.True(Game.Tap("STAGE 1"));
         Assert.False(Game.Shows("TutorialRoot"));
     }

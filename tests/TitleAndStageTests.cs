@@ -66,6 +66,10 @@ public class TitleAndStageTests : GameTest
     {
         Assert.True(Game.Tap("Credit"));
         Assert.True(Game.Shows("CreditPopup"));
+        Game.Wait(2);
+        string screen = Game.Screen();
+        Assert.False(Game.Tap("Start"));
+        Assert.Equal(screen, Game.Screen());
         Assert.True(Game.Shows("Menu"));
         Assert.True(Game.Tap("Switch"));
         Assert.True(Game.Shows("Panel"));
