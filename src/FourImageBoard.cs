@@ -17,7 +17,7 @@ public class FourImageBoard : MonoBehaviour, IQuizBoard, QuizImageEventListener 
 		if (iSprites.Length < 4)
 			throw new UnityException("Quiz source images Null!!, quizNum:"+quizNum);
 
-		bool opendedImg = Singleton<PlayerDataManager>.Instance.GetUserInfo().imageHint;
+		bool opendedImg = GameUtil.IsLast(curSL) && Singleton<PlayerDataManager>.Instance.GetUserInfo().imageHint;
 		for (int i = 0; i < quizImages.Length; i++) {
 			quizImages[i].InitQuizImage(iSprites[i], this, i);
 			if (i == quizImages.Length-1) {

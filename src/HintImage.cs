@@ -74,7 +74,8 @@ public class HintImage : MonoBehaviour {
 				gameObject.SetActive(false);
 			}
 		);
-		Singleton<PlayerDataManager>.Instance.SetImageHint(true);
+		if (GameUtil.IsLast(GlobalValue.currSL))
+			Singleton<PlayerDataManager>.Instance.SetImageHint(true);
 
 		Singleton<GameSceneManager>.Instance.GetCurrSceneCoinArea().AddCoinValue(-GlobalValue.constData.imageHintCost, true);
 	}

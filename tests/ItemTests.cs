@@ -66,6 +66,22 @@ public class ItemTests : GameTest
         EnterLevel();
         Assert.False(Game.Shows("HintCover"));
         Assert.Equal("260", Game.TextOf("CoinText"));
+
+        // Kept for the newest level only: bought on a replay it stays there, and the other way round.
+        Player.ResetHint();
+        Player.SetLastStage(new StageLevel(1, 0));
+        Assert.True(Game.Tap("Back"));
+        Assert.True(Game.Tap("STAGE 1"));
+        Assert.True(Game.Tap("HintCover"));
+        Assert.False(Game.Shows("HintCover"));
+        Assert.Equal(220, Coin);
+        Assert.True(Game.Tap("Back"));
+        Assert.True(Game.Tap("STAGE 2"));
+        Assert.True(Game.Tap("HintCover"));
+        Assert.Equal(180, Coin);
+        Assert.True(Game.Tap("Back"));
+        Assert.True(Game.Tap("STAGE 1"));
+        Assert.True(Game.Shows("HintCover"));
     }
 
     [Fact]
