@@ -229,7 +229,7 @@ public class SolvingArea : MonoBehaviour, BlockListener {
 		switch(useItem)
 		{
 		case ItemType.Eraser:
-			int deleteCount = Singleton<PlayerDataManager>.Instance.GetUserInfo().deleteCount;
+			int deleteCount = GameUtil.IsLast(GlobalValue.currSL) ? Singleton<PlayerDataManager>.Instance.GetUserInfo().deleteCount : tempDeleteCnt;
 			if(deleteCount >= GlobalValue.constData.eraseUseMaxCnt || tempDeleteCnt >= GlobalValue.constData.eraseUseMaxCnt)
 			{
 				return false;

@@ -142,6 +142,11 @@ public class ItemTests : GameTest
         Player.SetCoin(1000);
         Player.SetTutorialDone(true);
         ToStageSelect();
+        Assert.True(Game.Tap("STAGE 2"));
+        Buy("Eraser");
+        Buy("Eraser");
+        int[] deleted = Player.GetUserInfo().deleteWords;
+        Assert.True(Game.Tap("Back"));
         for (int round = 1; round <= 4; round++)
         {
             Assert.True(Game.Tap("STAGE 1"));
@@ -155,11 +160,11 @@ public class ItemTests : GameTest
             Assert.Contains("사", tiles);
             Assert.Contains("과", tiles);
             Assert.Equal(10, tiles.Count + Cells().Count(c => c != '_'));
-            Assert.Equal(1000 - round * 100, Coin);
+            Assert.Equal(900 - round * 100, Coin);
             Assert.True(Game.Tap("Back"));
         }
-        Assert.Empty(Player.GetUserInfo().deleteWords);
-        Assert.Equal(0, Player.GetUserInfo().deleteCount);
+        Assert.Equal(deleted, Player.GetUserInfo().deleteWords);
+        Assert.Equal(2, Player.GetUserInfo().deleteCount);
     }
 
     [Fact]
