@@ -240,6 +240,13 @@ public class ItemTests : GameTest
         Game.Tap("Free coins");
         Assert.Equal(1, Videos());
         Assert.Equal(320, Coin);
+        Player.GetAdVideoInfo().coolTimeEndTime = DateTime.Now;
+        Game.Wait(0.1f);
+        Assert.Contains("AdCell \"Free coins\" [tap]", Game.Screen());
+        Game.Back();
+        Assert.True(Game.Tap("Free"));
+        Assert.Contains("Watch \"Watch\" [tap]", Game.Screen());
+        Game.Back();
 
         Restart();
         AdVideoInfo saved = Player.GetAdVideoInfo();

@@ -13,6 +13,7 @@ namespace GarmeRen
         public Button[] rewardedVideoButtons;
 
         private AdVideoInfo adVideoInfo;
+        private bool isCoolingDown;
         #endregion
 
         #region Init
@@ -21,6 +22,13 @@ namespace GarmeRen
             this.adVideoInfo = adVideoInfo;
         }
         #endregion
+
+        // The cool-down may end while the game runs: the buttons come back then.
+        private void Update()
+        {
+            if (isCoolingDown && CanWatchVideo())
+                UpdateAdCoolTimeButtons();
+        }
 
         #region Banner/Intersitial
         public void ShowBanner()
@@ -77,6 +85,7 @@ namespace GarmeRen
         public void UpdateAdCoolTimeButtons()
         {
             bool canWatch = CanWatchVideo();
+            isCoolingDown = !canWatch;
             for (int i = 0; i < rewardedVideoButtons.Length; i++)
             {
                 rewardedVideoButtons[i].interactable = canWatch;
