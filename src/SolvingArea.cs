@@ -230,7 +230,7 @@ public class SolvingArea : MonoBehaviour, BlockListener {
 		{
 		case ItemType.Eraser:
 			int deleteCount = GameUtil.IsLast(GlobalValue.currSL) ? Singleton<PlayerDataManager>.Instance.GetUserInfo().deleteCount : tempDeleteCnt;
-			if(deleteCount >= GlobalValue.constData.eraseUseMaxCnt || tempDeleteCnt >= GlobalValue.constData.eraseUseMaxCnt)
+			if(deleteCount >= GlobalValue.constData.eraseUseMaxCnt)
 			{
 				return false;
 			}
