@@ -13,6 +13,7 @@ public class CoinArea : MonoBehaviour
     // INTERNALS
 
     int currCoin;
+    Tween coinTween;
 
     //PROPERTIES
 
@@ -54,6 +55,7 @@ public class CoinArea : MonoBehaviour
 
     public void AddCoinValue(int addCoin, bool isSavePlayerData , float delay = 0f, float changeTime = 0.5f)
     {
+        if(coinTween != null) coinTween.Kill(true);
         ChangeTextAndApplyData(CurrCoin + addCoin, isSavePlayerData, delay, changeTime);
     }
 
@@ -66,7 +68,7 @@ public class CoinArea : MonoBehaviour
 
     void ChangeTextAndApplyData(int newCoin , bool isSave , float delay, float changeTime)
     {
-        DOTween.To(() => CurrCoin , (int x) => { CurrCoin = x; } , newCoin, changeTime).SetDelay(delay);
+        coinTween = DOTween.To(() => CurrCoin , (int x) => { CurrCoin = x; } , newCoin, changeTime).SetDelay(delay);
 
         if(isSave)
         {

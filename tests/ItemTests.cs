@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GarmeRen;
+using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
@@ -334,8 +335,15 @@ public class ItemTests : GameTest
         Assert.Equal("777", Game.TextOf("CoinText"));
         Assert.True(Game.Tap("Bug"));
         Assert.Equal("1777", Game.TextOf("CoinText"));
+        // A second change while the first still counts adds to its end value.
+        GameObject bug = Game.Visible().First(g => g.name == "Bug");
+        Engine.Tap(bug);
+        Game.Wait(0.1f);
+        Engine.Tap(bug);
+        Game.Wait(1);
+        Assert.Equal("3777", Game.TextOf("CoinText"));
         Restart();
         ToStageSelect();
-        Assert.Equal("1777", Game.TextOf("CoinText"));
+        Assert.Equal("3777", Game.TextOf("CoinText"));
     }
 }
