@@ -112,6 +112,14 @@ public class KeepingTests : GameTest
         Assert.Empty(Pushes(resumed));
         Game.Quit();
         Assert.Equal(3, Pushes(Game.NewLog()).Length);
+
+        // The Android plug-in is not called on an iPhone.
+        Restart();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Game.NewLog();
+        Game.Focus(false);
+        Game.Focus(true);
+        Assert.DoesNotContain(Game.NewLog(), l => l.StartsWith("AndroidJavaClass"));
     }
 
     [Fact]

@@ -43,6 +43,9 @@ namespace GarmeRen
 
         public static void CancelAll()
         {
+            if (Application.platform != RuntimePlatform.Android)
+                return;
+
             var sanController = new AndroidJavaClass(FullClassName);
             sanController.CallStatic("CancelAllNotifications");
         }
@@ -125,7 +128,10 @@ namespace GarmeRen
 
             CancelAll();
 
-            AndroidSetLocalPushs(push1, push2);
+            if (Application.platform == RuntimePlatform.Android)
+                AndroidSetLocalPushs(push1, push2);
+            else if (Application.platform == RuntimePlatform.IPhonePlayer)
+                IOSSetLocalPushs(push1, push2);
         }
         #endregion
 
