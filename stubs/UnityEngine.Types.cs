@@ -79,6 +79,7 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Round(float v) { return (float)Math.Round(v, MidpointRounding.ToEven); }
+        public static float Floor(float v) { return (float)Math.Floor(v); }
         public static float Sin(float v) { return (float)Math.Sin(v); }
         public static float Abs(float v) { return Math.Abs(v); }
         public static float Min(float a, float b) { return Math.Min(a, b); }

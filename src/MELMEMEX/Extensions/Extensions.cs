@@ -57,7 +57,7 @@ namespace MELMEMEX.Extensions
 
 		public static T GetOnlyComponentInChildren<T>(this GameObject go, bool includeInactive = false) where T : Component
 		{
-			T t = go.GetComponentInChildren<T>(includeInactive);
+			T t = Array.Find(go.GetComponentsInChildren<T>(includeInactive), c => c.transform != go.transform);
 
 			if (t == null || t.transform == go.transform)
 				return null;
@@ -273,7 +273,7 @@ namespace MELMEMEX.Extensions
 
 		public static Vector2 Floor(this Vector2 v)
 		{
-			return new Vector2((int)v.x, (int)v.y);
+			return new Vector2(Mathf.Floor(v.x), Mathf.Floor(v.y));
 		}
 
 		public static Vector3 SetX(this Vector3 v, float value)
