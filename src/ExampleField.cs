@@ -94,7 +94,7 @@ public class ExampleField : MonoBehaviour {
 		{
 			for(int j = 0; j < blockTextList.Count; j++)
 			{
-				if(answer[i].ToString() == blockTextList[j].source)
+				if(answer[i].ToString() == blockTextList[j].source && !answerIdxsOfExample.Contains(j))
 				{
 					answerIdxsOfExample.Add(j);
 					break;

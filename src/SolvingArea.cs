@@ -88,7 +88,7 @@ public class SolvingArea : MonoBehaviour, BlockListener {
 			for(int j = 0; j < answerIdxForExample.Length; j++)
 			{
 				int exIdx = answerIdxForExample[j];
-				if(answer[ansHint[i]].ToString() == exampleCell[exIdx])
+				if(answer[ansHint[i]].ToString() == exampleCell[exIdx] && !exampleField.GetExamBlock(exIdx).isDeleted)
 				{
 					canDeleteExampleIdxs[exIdx] = false;
 					canHintAnsIdxs[ansHint[i]] = false;
@@ -289,7 +289,7 @@ public class SolvingArea : MonoBehaviour, BlockListener {
 			{
 				// 내가 보여주려고 힌트로 들어온 文句(문구)가 연습장에 존재한다면
 				string ansSpell = answer[ansRandIdx].ToString();
-				if(ansSpell == exampleCell[i])
+				if(ansSpell == exampleCell[i] && !exampleField.GetExamBlock(i).isDeleted)
 				{
 					canDeleteExampleIdxs[i] = false;	// 지워지지 않도록 하며
 					canHintAnsIdxs[ansRandIdx] = false;	// 얘를 힌트에 다시 넣지 않도록 한다.
@@ -309,6 +309,7 @@ public class SolvingArea : MonoBehaviour, BlockListener {
 					exampleField.PressBlock(i, true);
 					answerField.FillBlock(ansRandIdx, ansSpell, i, true);
 					ansCell[ansRandIdx] = answer[ansRandIdx].ToString();
+					break;
 				}
 			}
 

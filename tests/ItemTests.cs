@@ -213,6 +213,34 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void J17_HintsOnRepeatedLetterTakeOneTileEach()
+    {
+        RepeatedLetterQuiz();
+        EnterLevel();
+        Buy("Hint");
+        Assert.Equal("__나", Cells());
+        Assert.Equal(15, Tiles().Count);
+        Assert.Contains("나", Tiles());
+        Buy("Hint");
+        Assert.Equal("_나나", Cells());
+        Assert.Equal(14, Tiles().Count);
+        Restart();
+        RepeatedLetterQuiz();
+        EnterLevel();
+        Assert.Equal("_나나", Cells());
+        Assert.Equal(14, Tiles().Count);
+        Assert.True(Game.Tap("바"));
+        Game.Wait(3);
+        Assert.True(Game.Shows("Next"));
+    }
+
+    /// <summary>Level 1-1 becomes 바나나, with two 나 tiles.</summary>
+    private static void RepeatedLetterQuiz()
+    {
+        Singleton<QuizDataManager>.Instance.GetQuizByStageLevel(new StageLevel(0, 0)).AcceptQuiz("바나나\t나/감/바/배/귤/박/도/과/참/나/사/기/수/레/딸/포");
+    }
+
+    [Fact]
     public void J18_FreeCoinVideoAddsReward()
     {
         EnterLevel();
