@@ -37,6 +37,8 @@ public class FourImageBoard : MonoBehaviour, IQuizBoard, QuizImageEventListener 
 		if (isAnyImageScaled) {
 			quizImages[scaledImgIdx].SetScale(1f, 0f);
 			Singleton<GameSceneManager>.Instance.disableDeletage -= OnPressedBackWhileDisable;
+			isAnyImageScaled = false;
+			scaledImgIdx = 99;
 		}
 
 		if (isReuse) {

@@ -273,4 +273,23 @@ public class LevelTests : GameTest
         Assert.True(Game.Shows("StageSelectScene"));
         Assert.False(Game.Shows("InGameScene"));
     }
+
+    [Fact]
+    public void J14_BackDuringClearWithImageEnlargedIsIgnored()
+    {
+        Enter("STAGE 1");
+        Assert.True(Game.Tap("QuizImage1"));
+        Assert.True(Game.Tap("사"));
+        Engine.Tap(All("Example").First(b => Letter(b) == "과"));
+        // The board is released once the answer has waved; the answer then moves up.
+        Game.Wait(0.45f);
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.PressKey(KeyCode.Escape);
+            Game.Wait(0.05f);
+        }
+        Game.Wait(3);
+        Assert.True(Game.Shows("Next"));
+        Assert.True(new StageLevel(0, 1) == Player.GetUserInfo().lastSL);
+    }
 }
