@@ -15,6 +15,7 @@ public class QuizDataManager : Singleton<QuizDataManager> {
 		using (StringReader reader = new StringReader(quizTextAsset.text)) {
 			string line = string.Empty;
 			while((line = reader.ReadLine()) != null) {
+				quizCnt++;
 				MoMoQuizData tmp = new MoMoQuizData();
 				if (tmp.IsClear(line) == false)
 					throw new UnityException("Quiz is not Clear!!, QuizNum: "+quizCnt);

@@ -87,6 +87,7 @@ public class StartButtonTweener : MonoBehaviour, IPointerDownHandler, IPointerUp
         if (buttonState != ButtonState.Idle)
             return;
 
+        transform.DOKill();
         transform.localScale = Vector3.one;
     }
 }

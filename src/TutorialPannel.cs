@@ -40,6 +40,7 @@ public class TutorialPannel : MonoBehaviour
 		transform.localPosition = new Vector2(pos.x, pos.y + 30.0f);
 
 		transform.DOLocalMoveY(pos.y, 0.3f);
-		canvasGroup.DOFade(1.0f, 0.2f).From();
+		canvasGroup.alpha = 0.0f;
+		canvasGroup.DOFade(1.0f, 0.2f);
 	}
 }
