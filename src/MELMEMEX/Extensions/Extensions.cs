@@ -59,7 +59,7 @@ namespace MELMEMEX.Extensions
 		{
 			T t = Array.Find(go.GetComponentsInChildren<T>(includeInactive), c => c.transform != go.transform);
 
-			if (t == null || t.transform == go.transform)
+			if (t == null)
 				return null;
 
 			return t;
