@@ -29,7 +29,7 @@ public class Main : MonoBehaviour
         // This must follow PlayerDataManager, because AdManager receives the ad video info that
         // PlayerDataManager loaded from storage.
         GarmeRen.Singleton<AdManager>.Instance.InitAdManager(Singleton<PlayerDataManager>.Instance.GetAdVideoInfo());
-        NorsaDex.InitNotification("YOUR_NOTIFICATION_APP_ID", "모모퀴즈", new Color(0f, 0.71f, 255f, 1f), GlobalValue.constData.localPushIntervalDay);
+        NotificationManager.InitNotification("YOUR_NOTIFICATION_APP_ID", "모모퀴즈", new Color(0f, 0.71f, 255f, 1f), GlobalValue.constData.localPushIntervalDay);
         Singleton<PopupManager>.Instance.InitPopupManager();
         Singleton<GameSceneManager>.Instance.InitGameSceneManager();
         Singleton<SoundManager>.Instance.InitSoundManager(true);

@@ -6,23 +6,23 @@ namespace GarmeRen
     {
         void Awake()
         {
-            NorsaDex.InitNotification("YOUR_ONESIGNAL_APP_ID", "TEEEST", Color.white, new int[] { 30, 60 });
+            NotificationManager.InitNotification("YOUR_ONESIGNAL_APP_ID", "TEEEST", Color.white, new int[] { 30, 60 });
         }
 
         public void OnApplicationFocus(bool focusStatus)
         {
             if (!focusStatus)
             {
-                NorsaDex.StartNotification("Push11111", "Push2222");
+                NotificationManager.StartNotification("Push11111", "Push2222");
             }else
             {
-                NorsaDex.CancelAll();
+                NotificationManager.CancelAll();
             }
         }
 
         void OnApplicationQuit()
         {
-            NorsaDex.StartNotification("Push1111Quit", "Push2222Quit");
+            NotificationManager.StartNotification("Push1111Quit", "Push2222Quit");
         }
     }
 }

@@ -6,7 +6,7 @@ using Assets.SimpleAndroidNotifications;
 
 namespace GarmeRen
 {
-    public static class NorsaDex
+    public static class NotificationManager
     {
         #region local Push Variables
         //APP_ID
