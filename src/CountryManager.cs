@@ -16,14 +16,12 @@ public class CountryManager : Singleton<CountryManager>
 
     public static void SetTextValue(string key, Text text)
     {
-        string value = LanguageManager.Instance.GetTextValue(key);
-        text.text = value;
+        text.text = LanguageManager.Instance.GetTextValue(key);
     }
 
     public static void SetFormatedTextValue(string key, int value, Text text)
     {
-        string formatedTxt = GetFormatedTextValue(key, value);
-        text.text = formatedTxt;
+        text.text = GetFormatedTextValue(key, value);
     }
 
     public static string GetFormatedTextValue(string key, int value)

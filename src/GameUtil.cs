@@ -17,8 +17,7 @@ public static class GameUtil
 
         try
         {
-            T t = ES2.Load<T>(identifier);
-            return t;
+            return ES2.Load<T>(identifier);
         }
         catch
         {
@@ -37,8 +36,7 @@ public static class GameUtil
 
         try
         {
-            T[] t = ES2.LoadArray<T>(identifier);
-            return t;
+            return ES2.LoadArray<T>(identifier);
         }
         catch
         {

@@ -42,9 +42,6 @@ public class IAPReciever : MonoBehaviour, IBuyListener
 
             if (isValidProduct)
             {
-                int currCoin = Singleton<PlayerDataManager>.Instance.GetUserInfo().coin;
-                int sumCoin = currCoin + addCoin;
-
                 Singleton<GameSceneManager>.Instance.GetCurrSceneCoinArea().AddCoinWithAnimation(addCoin, transform.localPosition);
             }
         }

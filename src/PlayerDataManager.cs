@@ -35,7 +35,6 @@ public class PlayerDataManager : Singleton<PlayerDataManager>{
         userInfoCache.isDoneTutorial = GameUtil.ES2Load<bool>(GetUserIdentifierTag(UserInfoType.IsDoneTutorial), false);
         userInfoCache.isSoundOn = GameUtil.ES2Load<bool>(GetUserIdentifierTag(UserInfoType.IsSoundOn), true);
 
-        adInfoCache = new AdVideoInfo();
         // The default argument is built on every call, even when saved data exists, and building
         // it reads adCoolTimeHour from the AdManager instance.
         adInfoCache = GameUtil.ES2Load<AdVideoInfo>(adVideoInfoIdentifier, InitAdInfoCache());

@@ -36,8 +36,7 @@ public class StageSelectScene : BaseScene
 				if (onlyVisitedCnt == 2)
 				{
 					Singleton<PopupManager>.Instance.ShowPopup(PopupType.CoinBonusPopup);
-					var now = DateTime.Now;
-					Singleton<PlayerDataManager>.Instance.SetCoinAdDateTime(now);
+					Singleton<PlayerDataManager>.Instance.SetCoinAdDateTime(DateTime.Now);
 				}
 				else if (onlyVisitedCnt > 2)
 				{

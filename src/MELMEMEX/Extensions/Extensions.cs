@@ -38,9 +38,7 @@ namespace MELMEMEX.Extensions
 
 			for (int i = 0; i < len; i++)
 			{
-				T j = all[i];
-
-				if (j == t)
+				if (all[i] == t)
 					isIn = true;
 
 				if (isIn)
@@ -57,12 +55,7 @@ namespace MELMEMEX.Extensions
 
 		public static T GetOnlyComponentInChildren<T>(this GameObject go, bool includeInactive = false) where T : Component
 		{
-			T t = Array.Find(go.GetComponentsInChildren<T>(includeInactive), c => c.transform != go.transform);
-
-			if (t == null)
-				return null;
-
-			return t;
+			return Array.Find(go.GetComponentsInChildren<T>(includeInactive), c => c.transform != go.transform);
 		}
 	}
 
