@@ -31,7 +31,7 @@ public class HintImage : MonoBehaviour {
 	#region Release
 	public void ReleaseHintImage() {
 		iconAni.enabled = false;
-		iconAni.transform.localRotation = new Quaternion(0, 0, 0, 1);
+		iconAni.transform.localRotation = Quaternion.identity;
 		this.gameObject.SetActive(false);
 	}
 	#endregion
@@ -70,7 +70,7 @@ public class HintImage : MonoBehaviour {
 				//2. Disable Animator
 				iconAni.enabled = false;
 				//3. Reset Rotate..
-				iconAni.transform.localRotation = new Quaternion(0, 0, 0, 1);
+				iconAni.transform.localRotation = Quaternion.identity;
 				gameObject.SetActive(false);
 			}
 		);
