@@ -137,16 +137,16 @@ public class PlayerDataManager : Singleton<PlayerDataManager>{
     /// array is saved before the cache points to it.
     /// </summary>
     public void AddAnsHint(int newIdx){
-        int[] cachhdAnsHint = GetUserInfo().ansHints;
-        int[] AddAnsHint = new int[cachhdAnsHint.Length + 1];
+        int[] cachedAnsHints = GetUserInfo().ansHints;
+        int[] newAnsHints = new int[cachedAnsHints.Length + 1];
 
-        for(int i = 0 ; i < cachhdAnsHint.Length ; i++){
-            AddAnsHint[i] = cachhdAnsHint[i];
+        for(int i = 0 ; i < cachedAnsHints.Length ; i++){
+            newAnsHints[i] = cachedAnsHints[i];
         }
-        AddAnsHint[AddAnsHint.Length - 1] = newIdx;
+        newAnsHints[newAnsHints.Length - 1] = newIdx;
         
-        ES2.Save(AddAnsHint, GetUserIdentifierTag(UserInfoType.AnsHint));
-        GetUserInfo().ansHints = AddAnsHint;
+        ES2.Save(newAnsHints, GetUserIdentifierTag(UserInfoType.AnsHint));
+        GetUserInfo().ansHints = newAnsHints;
     }
 
     public void SetDeleteWord(int[] newDeleteWords){

@@ -55,12 +55,12 @@ public class StageScrollView : MonoBehaviour
 
 	public void UpdateStages()
 	{
-		var quizCount = Singleton<QuizDataManager>.Instance.stageCnt;
-		StageModel[] stageModels = new StageModel[quizCount + 1];
+		var stageCount = Singleton<QuizDataManager>.Instance.stageCnt;
+		StageModel[] stageModels = new StageModel[stageCount + 1];
 		var lastSL = Singleton<PlayerDataManager>.Instance.GetUserInfo().lastSL;
 
 		// Make Stage Models
-		for (int i = 0; i < quizCount; i++)
+		for (int i = 0; i < stageCount; i++)
 		{
 			stageModels[i] = new StageModel();
 			stageModels[i].stageIdx = i;
@@ -79,8 +79,8 @@ public class StageScrollView : MonoBehaviour
 			}
 		}
 
-		stageModels[quizCount] = new StageModel();
-		stageModels[quizCount].buttonType = StageButtonType.ComingSoon;
+		stageModels[stageCount] = new StageModel();
+		stageModels[stageCount].buttonType = StageButtonType.ComingSoon;
 
 		stageGridAdapter.ChangeModels(stageModels);
 

@@ -105,11 +105,11 @@ namespace MELMEMEX.Extensions
 				return new Color(r1, g1, b1, a1);
 			}
 
-			float r1_1 = (HexToInt(hex[1]) + (HexToInt(hex[0]) * 16)) / 255f;
-			float g1_1 = (HexToInt(hex[3]) + (HexToInt(hex[2]) * 16)) / 255f;
-			float b1_1 = (HexToInt(hex[5]) + (HexToInt(hex[4]) * 16)) / 255f;
-			float a1_1 = length == 8 ? (HexToInt(hex[7]) + (HexToInt(hex[6]) * 16)) / 255f : 1.0f;
-			return new Color(r1_1, g1_1, b1_1, a1_1);
+			float r = (HexToInt(hex[1]) + (HexToInt(hex[0]) * 16)) / 255f;
+			float g = (HexToInt(hex[3]) + (HexToInt(hex[2]) * 16)) / 255f;
+			float b = (HexToInt(hex[5]) + (HexToInt(hex[4]) * 16)) / 255f;
+			float a = length == 8 ? (HexToInt(hex[7]) + (HexToInt(hex[6]) * 16)) / 255f : 1.0f;
+			return new Color(r, g, b, a);
 		}
 
 		private static int HexToInt(char hexVal)
