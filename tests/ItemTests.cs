@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J15-J20: image hint, eraser, hint, free coins and the video cool-down, shop, coin area.</summary>
+/// <summary>Image hint, eraser, hint, free coins and the video cool-down, shop, coin area.</summary>
 public class ItemTests : GameTest
 {
     private const string Video = "AdNetwork: rewarded video shown and watched to the end";
@@ -55,7 +55,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J15_ImageHintOpensFourthImage()
+    public void ImageHintOpensFourthImage()
     {
         EnterLevel();
         Assert.Equal("40", Game.TextOf("Cost"));
@@ -111,7 +111,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J16_EraserDeletesThreeWrongTiles()
+    public void EraserDeletesThreeWrongTiles()
     {
         EnterLevel();
         Assert.True(Game.Tap("Eraser"));
@@ -137,7 +137,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J16_EraserSparesAnswerAndStopsAtMaxOnReplay()
+    public void EraserSparesAnswerAndStopsAtMaxOnReplay()
     {
         Player.SetLastStage(new StageLevel(1, 0));
         Player.SetCoin(1000);
@@ -169,7 +169,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J17_HintPlacesRightLetterForGood()
+    public void HintPlacesRightLetterForGood()
     {
         EnterLevel();
         Assert.True(Game.Tap("Hint"));
@@ -192,7 +192,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J17_HintCompletingAnswerClearsLevel()
+    public void HintCompletingAnswerClearsLevel()
     {
         EnterLevel();
         Assert.True(Game.Tap("무"));
@@ -213,7 +213,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J17_HintsOnRepeatedLetterTakeOneTileEach()
+    public void HintsOnRepeatedLetterTakeOneTileEach()
     {
         RepeatedLetterQuiz();
         EnterLevel();
@@ -241,7 +241,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J18_FreeCoinVideoAddsReward()
+    public void FreeCoinVideoAddsReward()
     {
         EnterLevel();
         Assert.True(Game.Tap("Free"));
@@ -255,7 +255,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J18_RewardedVideoCoolDown()
+    public void RewardedVideoCoolDown()
     {
         EnterLevel();
         Assert.True(Game.Tap("Free"));
@@ -298,7 +298,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J18_BonusVideoMultipliesOnce()
+    public void BonusVideoMultipliesOnce()
     {
         Game.Get<AdManager>().adCoolTimeHour = 0;
         ToStageSelect();
@@ -315,7 +315,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J19_ShopListsCoinsAndStoreDeclines()
+    public void ShopListsCoinsAndStoreDeclines()
     {
         ToStageSelect();
         Assert.True(Game.Tap("CoinArea"));
@@ -339,7 +339,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J19_PaidPurchaseAddsProductCoins()
+    public void PaidPurchaseAddsProductCoins()
     {
         ToStageSelect();
         Deliver("mo_coin3");
@@ -355,7 +355,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J20_CoinAreaShowsSavedCoinsAndBugAdds()
+    public void CoinAreaShowsSavedCoinsAndBugAdds()
     {
         Player.SetCoin(777);
         Restart();

@@ -7,7 +7,7 @@ using GarmeRen;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J21-J24: saved data across runs, local pushes, cross promotion, restore purchases.</summary>
+/// <summary>Saved data across runs, local pushes, cross promotion, restore purchases.</summary>
 public class KeepingTests : GameTest
 {
     private const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==";
@@ -20,7 +20,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J21_RestartKeepsProgressSettingsHintsAndAdInfo()
+    public void RestartKeepsProgressSettingsHintsAndAdInfo()
     {
         Game.Tap("SoundToggle");
         ToStageSelect();
@@ -62,7 +62,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J21_VisitCountAndBonusTimeKeptUnlessGameReset()
+    public void VisitCountAndBonusTimeKeptUnlessGameReset()
     {
         ToStageSelect();
         Assert.False(Game.Shows("CoinBonusPopup"));
@@ -84,7 +84,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J21_UnreadableSavedValueFallsBackToDefault()
+    public void UnreadableSavedValueFallsBackToDefault()
     {
         Singleton<PlayerDataManager>.Instance.SetCoin(50);
         Singleton<PlayerDataManager>.Instance.SetLastStage(new StageLevel(1, 0));
@@ -101,7 +101,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J22_PushesScheduledOnPauseAndQuitCancelledOnResume()
+    public void PushesScheduledOnPauseAndQuitCancelledOnResume()
     {
         Game.NewLog();
         Game.Focus(false);
@@ -123,7 +123,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J23_DownloadedIntersitialAndBannerShowAndOpenLinks()
+    public void DownloadedIntersitialAndBannerShowAndOpenLinks()
     {
         App("interstitial", "Other", "btn_play.png", "content.png", "app_link.txt");
         App("banner", "Other", "app_icon.png", "banner_bg.png", "app_link.txt");
@@ -143,7 +143,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J23_WithoutDownloadDefaultBannerShowsAndNoIntersitial()
+    public void WithoutDownloadDefaultBannerShowsAndNoIntersitial()
     {
         Boot(null);
         ToResult();
@@ -155,7 +155,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J23_SelfOnlyListOrMissingFileLeavesModelUnused()
+    public void SelfOnlyListOrMissingFileLeavesModelUnused()
     {
         App("interstitial", "WordQuiz", "btn_play.png", "content.png", "app_link.txt");
         App("banner", "Other", "app_icon.png", "banner_bg.png"); // no app_link.txt
@@ -167,7 +167,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J23_CancelIntersitialClosesIt()
+    public void CancelIntersitialClosesIt()
     {
         App("interstitial", "Other", "btn_play.png", "content.png", "app_link.txt");
         Boot(remote);
@@ -185,7 +185,7 @@ public class KeepingTests : GameTest
     }
 
     [Fact]
-    public void J24_RestorePurchasesAsksAppleOnlyOnIPhone()
+    public void RestorePurchasesAsksAppleOnlyOnIPhone()
     {
         InAppPurchaser.Instance.RestorePurchase();
         Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", Game.Log);

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J9-J14: the level screen, solving, the result, Next, the tutorial and enlarging an image.</summary>
+/// <summary>The level screen, solving, the result, Next, the tutorial and enlarging an image.</summary>
 public class LevelTests : GameTest
 {
     private const string Interstitial = "AdNetwork: interstitial shown";
@@ -47,7 +47,7 @@ public class LevelTests : GameTest
     private int Count(string line) { return Game.Log.Count(l => l == line); }
 
     [Fact]
-    public void J9_LevelScreenShowsQuiz()
+    public void LevelScreenShowsQuiz()
     {
         Enter("STAGE 1");
         Assert.Equal("STAGE  1-1", Game.TextOf("Title"));
@@ -66,7 +66,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J10_RightAnswerClearsLevel()
+    public void RightAnswerClearsLevel()
     {
         Enter("STAGE 1");
         Assert.True(Game.Tap("사"));
@@ -81,7 +81,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J10_WrongAnswerAndTakingLettersBack()
+    public void WrongAnswerAndTakingLettersBack()
     {
         Enter("STAGE 1");
         Solve("과사");
@@ -105,7 +105,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J11_NewestLevelRewardsCoins()
+    public void NewestLevelRewardsCoins()
     {
         Player.SetImageHint(true);
         Enter("STAGE 1");
@@ -127,7 +127,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J11_ReplayedLevelGivesNothing()
+    public void ReplayedLevelGivesNothing()
     {
         Player.SetLastStage(new StageLevel(1, 0));
         Enter("STAGE 1");
@@ -142,7 +142,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J11_ReviewDialogAtReviewLevel()
+    public void ReviewDialogAtReviewLevel()
     {
         Player.SetLastStage(new StageLevel(2, 0));
         Enter("STAGE 2");
@@ -170,7 +170,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J12_NextOpensNextLevelWithInterstitialEverySecondQuiz()
+    public void NextOpensNextLevelWithInterstitialEverySecondQuiz()
     {
         Enter("STAGE 1");
         int ads = Count(Interstitial);
@@ -191,7 +191,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J12_NextAfterLastQuizGoesToStageSelect()
+    public void NextAfterLastQuizGoesToStageSelect()
     {
         Player.SetLastStage(new StageLevel(2, 1));
         Enter("STAGE 3");
@@ -208,7 +208,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J13_TutorialRunsOnceOnFirstLevel()
+    public void TutorialRunsOnceOnFirstLevel()
     {
         Enter("STAGE 1", false);
         Assert.True(Game.Shows("TutorialCursor"));
@@ -230,7 +230,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J13_TutorialIgnoresOtherTaps()
+    public void TutorialIgnoresOtherTaps()
     {
         Enter("STAGE 1", false);
         foreach (string other in new[] { "Answer", "Eraser", "Hint", "Free", "CoinArea", "HintCover", "QuizImage1", "Back" })
@@ -248,7 +248,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J14_TapEnlargesAndShrinksImage()
+    public void TapEnlargesAndShrinksImage()
     {
         Enter("STAGE 1");
         Assert.True(Game.Tap("QuizImage2"));
@@ -258,7 +258,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J14_BackShrinksEnlargedImageOnly()
+    public void BackShrinksEnlargedImageOnly()
     {
         Enter("STAGE 1");
         Assert.True(Game.Tap("QuizImage1"));
@@ -275,7 +275,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J14_BackDuringClearWithImageEnlargedIsIgnored()
+    public void BackDuringClearWithImageEnlargedIsIgnored()
     {
         Enter("STAGE 1");
         Assert.True(Game.Tap("QuizImage1"));

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1-J8: title, credits, play button, Back key, stage grid, entering stages, coin bonus popup.</summary>
+/// <summary>Title, credits, play button, Back key, stage grid, entering stages, coin bonus popup.</summary>
 public class TitleAndStageTests : GameTest
 {
     private static PlayerDataManager Player
@@ -32,7 +32,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J1_BootShowsTitleWithBgmAndNotifications()
+    public void BootShowsTitleWithBgmAndNotifications()
     {
         Assert.True(Game.Shows("Start"));
         Assert.False(Game.Shows("StageSelectScene"));
@@ -48,7 +48,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J2_SoundToggleSavesAndSwitchesBgm()
+    public void SoundToggleSavesAndSwitchesBgm()
     {
         Assert.True(Game.Tap("SoundToggle"));
         Assert.Contains("BGM off", Game.Screen());
@@ -62,7 +62,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J3_CreditPopupSwitchesAndCloses()
+    public void CreditPopupSwitchesAndCloses()
     {
         Assert.True(Game.Tap("Credit"));
         Assert.True(Game.Shows("CreditPopup"));
@@ -94,7 +94,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J4_StartOpensStageSelectOnlyOnceIdle()
+    public void StartOpensStageSelectOnlyOnceIdle()
     {
         Assert.Equal(0f, ScaleOf("Start"));
         Assert.True(Game.Tap("Start"));
@@ -113,7 +113,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J5_BackClosesPopupThenGoesBackThenQuits()
+    public void BackClosesPopupThenGoesBackThenQuits()
     {
         ToStageSelect();
         Assert.True(Game.Tap("Coming Soon"));
@@ -129,7 +129,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J5_BackOnNextLevelAfterClearingWithImageEnlarged()
+    public void BackOnNextLevelAfterClearingWithImageEnlarged()
     {
         Player.SetTutorialDone(true);
         ToStageSelect();
@@ -150,7 +150,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J5_BackIgnoredWhileInterstitialShows()
+    public void BackIgnoredWhileInterstitialShows()
     {
         string remote = Path.Combine(Data, "remote");
         byte[] png = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "QuizNum", "1", "1.png"));
@@ -178,7 +178,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J6_StageGridShowsClearDoingLockAndBanner()
+    public void StageGridShowsClearDoingLockAndBanner()
     {
         Player.SetLastStage(new StageLevel(1, 1));
         Restart();
@@ -200,7 +200,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J7_StageCellsOpenTheirLevelsAndComingSoon()
+    public void StageCellsOpenTheirLevelsAndComingSoon()
     {
         Player.SetLastStage(new StageLevel(1, 1));
         Player.SetTutorialDone(true);
@@ -222,7 +222,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J8_SecondVisitShowsBonusPopupAndWatchTriples()
+    public void SecondVisitShowsBonusPopupAndWatchTriples()
     {
         ToStageSelect();
         Assert.False(Game.Shows("CoinBonusPopup"));
@@ -238,7 +238,7 @@ public class TitleAndStageTests : GameTest
     }
 
     [Fact]
-    public void J8_BonusPopupReturnsOnlyAfterDelayHours()
+    public void BonusPopupReturnsOnlyAfterDelayHours()
     {
         Player.SetVisitedCnt(2);
         Player.SetCoinAdDateTime(DateTime.Now.AddHours(-11));
